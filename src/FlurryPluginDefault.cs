@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FlurryPluginDefault : MonoBehaviour {
+
+	static public void LogEvent(string eventName, string eventParams){}
+
+}

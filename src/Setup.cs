@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class Setup : MonoBehaviour
+{
+    public UILabel coinLabel;
+    public UILabel costLabel;
+    
+    public int cost;
+    
+    public ItemPackButton[] buttons;
+    
+    public GameObject askShopMenu;
+    public GameObject game;
+    
+    public ItemManager itemManager;
+    
+    public static Setup instance;
+    
+    void Awake() {
+    	instance = this;
+    }
+    
+	void Start ()
+    {
+        Clear();
+    }
+    
+    public void OnEnable() {
+        Clear();
+    }
+    
+    /// <summary>
+    /// Unchecks every pack and puts it back to level 0, so the total cost is recomputed from the
+    /// lowest prices.
+    /// </summary>
+    private void Clear() {
+    	foreach (ItemPackButton button in buttons) {
+	    	button.GetComponent<UICheckbox>().isChecked = false;
+	    	button.Level = 0;
+	    	Refresh();
+    	}
+    }
+
+    /// <summary>
+    /// The total is the sum of each pack's current-level price.
+    /// </summary>
+    public void Refresh() {
+    	cost = 0;
+    	
+        foreach (ItemPackButton button in buttons) {
+        	cost += button.GetCurrentCost();
+        }
+        
+        costLabel.text = cost.ToString();
+    }
+    
+    public void StartAction() {
+    }
+}
