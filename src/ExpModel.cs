@@ -65,9 +65,10 @@ public class ExpModel : MonoBehaviour
 	    int level = Level;
 		targetExp = level % 10 * ((Mathf.FloorToInt((level - 1) / 10) + 1) * Mathf.FloorToInt((level - 1) / 10) / 2 + 2) * 100 + 800 + ((Mathf.FloorToInt(level / 10) * (Mathf.FloorToInt(level / 10) + 1) * (2 * Mathf.FloorToInt(level / 10) + 1) / 6 - (Mathf.FloorToInt(level / 10) + 1) * Mathf.FloorToInt(level / 10) / 2) / 2 + 2 * Mathf.FloorToInt(level / 10)) * 1000;
 	    while (exp >= targetExp) {
-	        targetExp = level % 10 * ((Mathf.FloorToInt((level - 1) / 10) + 1) * Mathf.FloorToInt((level - 1) / 10) / 2 + 2) * 100 + 800 + ((Mathf.FloorToInt(level / 10) * (Mathf.FloorToInt(level / 10) + 1) * (2 * Mathf.FloorToInt(level / 10) + 1) / 6 - (Mathf.FloorToInt(level / 10) + 1) * Mathf.FloorToInt(level / 10) / 2) / 2 + 2 * Mathf.FloorToInt(level / 10)) * 1000;
 	        exp -= targetExp;
 	        Level++;
+	        level = Level;
+	        targetExp = level % 10 * ((Mathf.FloorToInt((level - 1) / 10) + 1) * Mathf.FloorToInt((level - 1) / 10) / 2 + 2) * 100 + 800 + ((Mathf.FloorToInt(level / 10) * (Mathf.FloorToInt(level / 10) + 1) * (2 * Mathf.FloorToInt(level / 10) + 1) / 6 - (Mathf.FloorToInt(level / 10) + 1) * Mathf.FloorToInt(level / 10) / 2) / 2 + 2 * Mathf.FloorToInt(level / 10)) * 1000;
 	    }
 	}
 	

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
+public delegate void GameCenterDataRefreshed(GameCenterRecord record);
+
 
 public class GameCenter : MonoBehaviour {
 	public event GameCenterDataRefreshed refreshHandler;
@@ -123,7 +125,7 @@ public class GameCenter : MonoBehaviour {
 	}
 
 	static public string GetPlayerName(){
-		return PlayerPrefs.GetString("playerName");
+		return PlayerPrefs.GetString("gc_player_name");
 	}
 	
 	public void ReportScore(string leaderboardId, long score){

@@ -187,6 +187,7 @@ public class ItemManager : MonoBehaviour
         	if (button.mode == mode) {
         		button.checkbox.isChecked = false;
         		button.count++;
+        		usedCounts[index]++;
 	            itemsModel.DecItem(itemsModel.GetDesc(button.mode));
 	            
 	            itemsModel.Save();
@@ -285,6 +286,6 @@ public class ItemManager : MonoBehaviour
     }
     
     public bool CanRevive() {
-    	return true;
+    	return revived < 3;
     }
 }

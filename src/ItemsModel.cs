@@ -37,9 +37,6 @@ public class ItemsModel : MonoBehaviour
     }
     
     void Awake() {
-        // Resets reward_level to 0 on every Awake, before the first-run check.
-        security.SetValue("reward_level", 0);
-    
         instance = this;
         
         // The first run only: every item is filled to capacity and 10 stars are granted, marked by

@@ -32,10 +32,11 @@ public class OneRem : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reads the block's coordinates and does nothing else with them.
+	/// Removes the block, lets the board fall and charges one star through ItemManager.
 	/// </summary>
 	public void Rem(Block block) {
-        int x = block.x;
-        int y = block.y;
+        board.RemoveBlock(block, true);
+        board.Fall();
+        ItemManager.instance.AppleMode(BoardMode.DestroyOneMode);
 	}
 }

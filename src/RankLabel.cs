@@ -16,6 +16,10 @@ public class RankLabel : MonoBehaviour {
         }
     }
 
+    void OnEnable () {
+        Refresh();
+    }
+
     protected void Refresh () {
         GameCenterRecord record = GameCenter.instance.GetRecord(0, 0);
         if (record == null || record.rank == 0) {

@@ -32,10 +32,12 @@ public class ReviveCounter : MonoBehaviour
     }
     
     /// <summary>
-    /// Shows the same price ItemManager.Revive charges: (revived + 1) × 5 stars.
+    /// Shows the same price ItemManager.Revive charges: (revived + 1) × 5 stars. The countdown
+    /// starts over each time the panel shows.
     /// </summary>
     void OnEnable() {
         priceLabel.Number = (ItemManager.instance.revived + 1) * 5;
+        UITweener.Begin<UITweener>(gameObject, tweener.duration);
     }
     
     void OnCountDone() {
@@ -60,7 +62,7 @@ public class ReviveCounter : MonoBehaviour
             Game.instance.SendMessage("Revive");
     	} else {
     		Pause();
-    		PJUtils.ShowAlert("No Enough Coins!", string.Empty, "Get More", gameObject.name, "OnUserChoose");
+    		PJUtils.ShowAlert("No Enough Magic Stars!", string.Empty, "Get More", gameObject.name, "OnUserChoose");
     	}
     }
     

@@ -45,8 +45,8 @@ public class Settle : MonoBehaviour {
 		
 		UITweener[] tweeners = GetComponentsInChildren<UITweener>();
 		
-		foreach (UITweener tween in tweeners) {
-		    UITweener.Begin<UITweener>(tween.gameObject, tween.duration);
+		foreach (UITweener tweener in tweeners) {
+		    UITweener.Begin<UITweener>(tweener.gameObject, tweener.duration);
 		}
 		
 		yield return new WaitForSeconds(2);

@@ -54,6 +54,16 @@ public class Setup : MonoBehaviour
         costLabel.text = cost.ToString();
     }
     
+    /// <summary>
+    /// Pays the total cost and starts the game; with too few coins it asks to open the shop.
+    /// </summary>
     public void StartAction() {
+        if (ItemsModel.instance.GetCoins() < cost) {
+            askShopMenu.SetActive(true);
+            return;
+        }
+        ItemsModel.instance.AddCoins(-cost);
+        game.SetActive(true);
+        gameObject.SetActive(false);
     }
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shop item button. OnClick and OnEnable both call Refresh.
+/// Shop item button for product index. A click asks the store to buy it; OnClick and OnEnable
+/// both call Refresh.
 /// </summary>
 public class ShopItemButton : MonoBehaviour {
 
@@ -12,6 +13,7 @@ public class ShopItemButton : MonoBehaviour {
     }
 
     void OnClick () {
+        StoreManager.instance.Purchase(StoreManager.instance.GetProducts()[index].identifier);
         Refresh();
     }
 
@@ -20,5 +22,6 @@ public class ShopItemButton : MonoBehaviour {
     }
 
     public void Refresh () {
+        label.text = StoreManager.instance.GetProducts()[index].price;
     }
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void StorePurchaseDone();
+
 [System.Serializable]
 public class Product{
 	public string identifier;

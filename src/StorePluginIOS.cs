@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class StorePluginDefault : MonoBehaviour {
-	public static StorePluginDefault instance;
+public class StorePluginIOS : MonoBehaviour {
+	public static StorePluginIOS instance;
 
 	public Product[] products;
 	public bool[] purchases;
