@@ -12,7 +12,12 @@ public static class Program {
         Scene.Build(args.Length > 0 ? args[0] : "save");
         Console.Write(Screen());
         string line;
-        while ((line = Console.ReadLine()) != null && Do(line)) {
+        while ((line = Console.ReadLine()) != null) {
+            try {
+                if (!Do(line)) break;
+            } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+                Do("help");
+            }
             Console.Write(Screen());
         }
         PlayerPrefs.Save();
@@ -35,6 +40,7 @@ public static class Program {
             break;
         case "tap":
             Board board = Board.instance;
+            if (board == null) break;
             Vector3 point = board.transform.TransformPoint(new Vector3((int.Parse(words[1]) + 0.5f) * Board.cellSize, (int.Parse(words[2]) + 0.5f) * Board.cellSize, 0));
             BoxCollider top = null;
             foreach (BoxCollider c in UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider)))

@@ -34,6 +34,7 @@ public class Jobs {
         using (Play play = new Play()) {
             play.Restart();
             Assert.True(Play.Shown("Reward"));
+            Assert.True(Play.Shown("MoreGames"));
             play.Do("wait 1");
             Assert.Equal(100, ItemsModel.instance.GetCoins());
             Assert.Equal("100", Play.Text("Coins"));
@@ -137,26 +138,30 @@ public class Jobs {
     }
 
     [Fact]
-    public void ResultsPayTheBonusesAndGoBackToTheMenu () {
+    public void ResultsPayTheBonusesLevelUpAndGoBackToTheMenu () {
         using (Play play = new Play()) {
             play.NewGame();
-            ExpModel.instance.Level = 5;
+            ExpModel.instance.Exp = 995;
             Play.Layout("........", "00......", "00......", "00......", "00......", "00......", "00121212", "00212121");
             play.Do("tap 0 0", "wait 8", "wait 11");
             Assert.True(Play.Shown("GameOver"));
-            Assert.Equal(980 + 48, Game.instance.totalScore);
-            Assert.Equal("48(5%)", Play.Text("ScoreBonus"));
+            Assert.Equal(980 + 9, Game.instance.totalScore);
+            Assert.Equal("9(1%)", Play.Text("ScoreBonus"));
             Assert.Equal("+200", Play.Text("CoinBonus"));
-            Assert.Equal(200, ItemsModel.instance.GetCoins());
-            Assert.Equal(10.28f, ExpModel.instance.Exp, 2);
+            Assert.Equal(2, ExpModel.instance.Level);
+            Assert.Equal(995 + 9.89f - 1000, ExpModel.instance.Exp, 2);
+            Assert.Equal(200 + 2 * 50, ItemsModel.instance.GetCoins());
 
             play.Do("wait 5");
-            Assert.Equal("1,028", Play.Text("FinalScore"));
+            Assert.Equal("989", Play.Text("FinalScore"));
             Assert.True(Play.Shown("NewHighScore"));
-            play.Do("click Back");
+            Assert.Equal("2", Play.Text("NewLevel"));
+            Assert.False(Play.Shown("HUD"));
+            play.Do("click LevelUpOK", "click Back");
+            Assert.True(Play.Shown("HUD"));
             Assert.True(Play.Shown("MainMenu"));
             Assert.False(Play.Shown("Game"));
-            Assert.Equal("1,028", Play.Text("Best"));
+            Assert.Equal("989", Play.Text("Best"));
         }
     }
 

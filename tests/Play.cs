@@ -56,6 +56,7 @@ public sealed class Play : IDisposable {
 
     public void Dispose () {
         Console.SetOut(console);
+        Directory.Delete(folder, true);
         Assert.DoesNotContain("Exception:", log.ToString());
     }
 }

@@ -34,7 +34,6 @@ public struct Rect {
 public struct Bounds {
     public Vector3 center, extents;
     public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-    public Vector3 size { get { return extents * 2; } }
     public Vector3 min { get { return center - extents; } }
     public Vector3 max { get { return center + extents; } }
     public bool Contains (Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y; }
@@ -60,7 +59,6 @@ public static class Mathf {
 
 public static class Random {
     static System.Random random = new System.Random();
-    public static int seed { set { random = new System.Random(value); } }
     public static float Range (float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     /// <summary>The upper end is excluded.</summary>
     public static int Range (int min, int max) { return max <= min ? min : random.Next(min, max); }

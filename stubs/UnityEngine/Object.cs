@@ -97,6 +97,7 @@ public class Object {
         if (go == null) {
             Component c = (Component)obj;
             if (c is Behaviour) ((Behaviour)c).Disable();
+            if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
             c.gameObject.components.Remove(c);
             c.destroyed = true;
             return;
@@ -105,10 +106,6 @@ public class Object {
         go.transform.parent = null;
         go.Forget();
     }
-
-    public override bool Equals (object other) { return ReferenceEquals(this, other); }
-    public override int GetHashCode () { return base.GetHashCode(); }
-    public override string ToString () { return name; }
 }
 
 public sealed class GameObject : Object {
@@ -116,8 +113,6 @@ public sealed class GameObject : Object {
     internal List<Component> components = new List<Component>();
     internal bool mActive = true;
     public Transform transform;
-
-    public GameObject () : this("New Game Object") {}
 
     public GameObject (string name) {
         this.name = name;

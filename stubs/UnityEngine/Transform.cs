@@ -18,10 +18,6 @@ public class Transform : Component {
         }
     }
 
-    public int childCount { get { return children.Count; } }
-
-    public Transform GetChild (int index) { return children[index]; }
-
     public Transform Find (string name) {
         foreach (Transform child in children) if (child.name == name) return child;
         return null;
