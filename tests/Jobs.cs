@@ -8,12 +8,6 @@ using Xunit;
 public class Jobs {
     const string GameCenterRecord = "{\"leaderboard\":\"best_score\",\"playerscope\":0,\"timescope\":0,\"rank\":5,\"totalplayers\":100,\"score\":1234}";
 
-    /// <summary>A pair in column 0 and 21 blocks with no pair: popped, the level is lost.</summary>
-    static void LoseLevel (Play play) {
-        Play.Layout("........", "........", "........", "........", "........", ".1212121", "02121212", "01212121");
-        play.Do("tap 0 0", "wait 8");
-    }
-
     [Fact]
     public void MainMenuShowsRankBestScoreAndAward () {
         using (Play play = new Play()) {
@@ -79,7 +73,7 @@ public class Jobs {
     public void PoppingAGroupScoresAndPaysItsCoins () {
         using (Play play = new Play()) {
             play.NewGame();
-            Play.Layout("........", "........", "........", "........", "........", "........", "21212121", "a0021212");
+            Play.CoinGroupLayout();
             play.Do("tap 7 1");
             Assert.Equal(16, Play.Blocks());
             Assert.Equal(0, Game.instance.score);
@@ -118,14 +112,14 @@ public class Jobs {
     public void ReviveIsPaidWithStarsUntilTheCountdownRunsOut () {
         using (Play play = new Play()) {
             play.NewGame();
-            LoseLevel(play);
+            play.LoseLevel();
             Assert.Equal("5", Play.Text("RevivePrice"));
             play.Do("click ReviveButton", "wait 2");
             Assert.Equal(5, ItemsModel.instance.GetStars());
             Assert.Equal(2, Game.instance.level);
             Assert.Equal(1000, Game.instance.score);
 
-            LoseLevel(play);
+            play.LoseLevel();
             Assert.Equal("10", Play.Text("RevivePrice"));
             play.Do("click ReviveButton");
             Assert.Equal(5, ItemsModel.instance.GetStars());
@@ -162,6 +156,11 @@ public class Jobs {
             Assert.True(Play.Shown("MainMenu"));
             Assert.False(Play.Shown("Game"));
             Assert.Equal("989", Play.Text("Best"));
+
+            play.NewGame();
+            play.LoseLevel();
+            play.Do("wait 11");
+            Assert.True(Play.Shown("GameOver"));
         }
     }
 
@@ -220,7 +219,7 @@ public class Jobs {
     public void HighScoreTableShowsTheTenBestWithLevelsAndBubbles () {
         using (Play play = new Play()) {
             play.NewGame();
-            Play.Layout("........", "........", "........", "........", "........", "........", "21212121", "a0021212");
+            Play.CoinGroupLayout();
             play.Do("tap 1 0");
             for (int i = 1; i <= 11; i++) UserData.instance.SaveScore(i, i * 100);
             play.Do("click PauseButton", "click Quit", "click HighScoreButton");
@@ -260,7 +259,7 @@ public class Jobs {
     public void ContinueLoadsTheSavedGameAndSavesSurviveARestart () {
         using (Play play = new Play()) {
             play.NewGame();
-            Play.Layout("........", "........", "........", "........", "........", "........", "21212121", "a0021212");
+            Play.CoinGroupLayout();
             play.Do("tap 1 0");
             Game.instance.score = 0;
             Board.instance.ClearBoard();

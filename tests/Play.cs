@@ -48,6 +48,17 @@ public sealed class Play : IDisposable {
         Board.instance.Restore();
     }
 
+    /// <summary>Three blocks of colour 0, one with a coin, at the bottom left, beside 13 with no pair.</summary>
+    public static void CoinGroupLayout () {
+        Layout("........", "........", "........", "........", "........", "........", "21212121", "a0021212");
+    }
+
+    /// <summary>A pair in column 0 and 21 blocks with no pair: popped, the level is lost.</summary>
+    public void LoseLevel () {
+        Layout("........", "........", "........", "........", "........", ".1212121", "02121212", "01212121");
+        Do("tap 0 0", "wait 8");
+    }
+
     public static int Blocks () {
         int count = 0;
         foreach (Block block in Board.instance.blocks) if (block != null) count++;

@@ -63,8 +63,7 @@ public class Rules {
         using (Play play = new Play()) {
             play.NewGame();
             ItemManager.instance.revived = 3;
-            Play.Layout("........", "........", "........", "........", "........", ".1212121", "02121212", "01212121");
-            play.Do("tap 0 0", "wait 8");
+            play.LoseLevel();
             Assert.False(Play.Shown("Revive"));
             Assert.True(Play.Shown("GameOver"));
         }
@@ -75,7 +74,7 @@ public class Rules {
         using (Play play = new Play()) {
             StorePluginIOS.instance.purchases[2] = true;
             play.NewGame();
-            Play.Layout("........", "........", "........", "........", "........", "........", "21212121", "a0021212");
+            Play.CoinGroupLayout();
             play.Do("tap 1 0");
             Assert.Equal(8, ItemsModel.instance.GetCoins());
         }
