@@ -1,7 +1,6 @@
 // The start: does Unity's part for the game's scripts. It builds the scene, reads one command a
 // line, turns it into touches, frames or native callbacks, and prints the screen as text.
 using System;
-using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
