@@ -42,6 +42,13 @@ public static class Scene {
         message.functionName = functionName;
     }
 
+    /// <summary>A collider over the whole board, in front of it, so that a tap touches the panel.</summary>
+    static GameObject Cover (GameObject panel) {
+        panel.transform.localPosition = new Vector3(0, 0, -2);
+        panel.AddComponent<BoxCollider>().size = new Vector3(600, 600, 0);
+        return panel;
+    }
+
     static T Manager<T> (Transform parent) where T : Component {
         return Node(typeof(T).Name, parent).AddComponent<T>();
     }
@@ -118,14 +125,11 @@ public static class Scene {
         brush.checkbox.enabled = false;
         hud.popup = Node("Popup", hud.transform, false);
         hud.popup.AddComponent<Animation>();
-        GameObject overlay = Node("BrushOverlay", hud.popup.transform);
-        overlay.transform.localPosition = new Vector3(0, 0, -2);
-        overlay.AddComponent<BoxCollider>().size = new Vector3(600, 600, 0);
-        overlay.AddComponent<OneRem>();
+        Cover(Node("BrushOverlay", hud.popup.transform)).AddComponent<OneRem>();
 
         // The screens, each set up below.
         GameObject menu = Node("MainMenu", root);
-        GameObject shop = Node("Shop", root, false);
+        GameObject shop = Cover(Node("Shop", root, false));
         GameObject setup = Node("Setup", root, false);
         GameObject game = Node("Game", root, false);
         GameObject over = Node("GameOver", root, false);
@@ -268,12 +272,10 @@ public static class Scene {
             button.selectedBackground = Node("SelectedBackground", go.transform, false);
         }
 
-        GameObject pause = Node("PausePanel", game.transform, false);
+        GameObject pause = Cover(Node("PausePanel", game.transform, false));
         pause.AddComponent<Pause>();
         Show(Button("PauseButton", game.transform, "PAUSE"), pause);
-        GameObject resume = Button("Continue", pause.transform, "CONTINUE");
-        Show(resume, pause, false);
-        Message(resume, game, "Load");
+        Show(Button("Continue", pause.transform, "CONTINUE"), pause, false);
         GameObject quit = Button("Quit", pause.transform, "MENU");
         Show(quit, pause, false);
         Show(quit, menu);

@@ -271,12 +271,13 @@ public class ItemManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Resets the per-round counters: the revive price goes back to 5, and every button becomes a
-    /// hint candidate again.
+    /// Resets the per-round counters: the revive price goes back to 5, every button becomes a
+    /// hint candidate again, and the item uses that END_GAME reports start from 0.
     /// </summary>
     public void ClearCounts() {
     	revived = 0;
     	brushButton.count = 0;
+    	usedCounts = new int[usedCounts.Length];
     	
     	ItemButton[] buttons = GetComponentsInChildren<ItemButton>();
     	

@@ -193,6 +193,10 @@ public class Jobs {
             Assert.True(Play.Shown("SoldOut"));
             play.Do("click Item1");
             Assert.Equal(300, ItemsModel.instance.GetCoins());
+
+            play.Do("click PauseButton", "click Quit");
+            play.NewGame();
+            Assert.Equal(0, ItemManager.instance.usedCounts[0]);
         }
     }
 
@@ -237,7 +241,9 @@ public class Jobs {
     public void ShopOpensOverAnyScreenAndPutsTheHudBack () {
         using (Play play = new Play()) {
             play.NewGame();
-            play.Do("click CoinsButton");
+            Play.CoinGroupLayout();
+            play.Do("click CoinsButton", "tap 1 0");
+            Assert.Equal(16, Play.Blocks());
             Assert.False(Play.Shown("LevelInfo"));
             Assert.Equal("$0.99", Play.Text("BuyCoinsPrice"));
             play.Do("click BuyCoins", "click DebugCoins");
@@ -256,15 +262,17 @@ public class Jobs {
     }
 
     [Fact]
-    public void ContinueLoadsTheSavedGameAndSavesSurviveARestart () {
+    public void PauseCoversTheBoardAndLoadRestoresTheSavedGame () {
         using (Play play = new Play()) {
             play.NewGame();
             Play.CoinGroupLayout();
-            play.Do("tap 1 0");
+            play.Do("click PauseButton", "tap 1 0");
+            Assert.Equal(16, Play.Blocks());
+            play.Do("click Continue", "tap 1 0");
+            Assert.False(Play.Shown("PausePanel"));
             Game.instance.score = 0;
             Board.instance.ClearBoard();
-            play.Do("click PauseButton", "click Continue");
-            Assert.False(Play.Shown("PausePanel"));
+            play.Do("send Game Load");
             Assert.Equal(45, Game.instance.score);
             Assert.Equal(13, Play.Blocks());
 
