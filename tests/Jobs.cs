@@ -262,7 +262,7 @@ public class Jobs {
     }
 
     [Fact]
-    public void PauseCoversTheBoardAndLoadRestoresTheSavedGame () {
+    public void PauseCoversTheBoardLoadRestoresTheGameAndSavesSurviveARestart () {
         using (Play play = new Play()) {
             play.NewGame();
             Play.CoinGroupLayout();
