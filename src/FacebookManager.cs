@@ -140,7 +140,7 @@ public class FacebookManager : MonoBehaviour {
 				FriendData friend = new FriendData();
 				friend.avatar = defaultAvatar;
 				friend.name = (string)entry["name"];
-				friend.score = (int)entry["score"];
+				friend.score = Convert.ToInt32(entry["score"]);
 				friend.uid = (string)entry["uid"];
 
 				friends[i++] = friend;

@@ -31,6 +31,9 @@ public class FlurryPluginIOS : MonoBehaviour {
 		string eventName,
 		string eventParams
 	){
+		if(Application.platform!=RuntimePlatform.IPhonePlayer){
+			return;
+		}
 		FlurryLogEvent(eventName, eventParams);
 	}
 }

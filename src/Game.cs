@@ -301,6 +301,8 @@ public class Game : MonoBehaviour {
         PlayerPrefs.SetInt("bubbles", bubbles);
         PlayerPrefs.SetInt("game_coins", coins);
         PlayerPrefs.SetInt("game_over", gameOver ? 1 : 0);
+        PlayerPrefs.SetInt("factor", factor);
+        PlayerPrefs.SetInt("base_score", baseScore);
     }
 
     /// <summary>
@@ -314,6 +316,8 @@ public class Game : MonoBehaviour {
         bubbles = PlayerPrefs.GetInt("bubbles");
         coins = PlayerPrefs.GetInt("game_coins");
         gameOver = PlayerPrefs.GetInt("game_over") == 1;
+        factor = PlayerPrefs.GetInt("factor");
+        baseScore = PlayerPrefs.GetInt("base_score");
         Refresh();
         board.Restore();
         board.Fall();

@@ -92,11 +92,11 @@ public class GameCenter : MonoBehaviour {
 		string key = string.Format("{0}_{1}_{2}", dict["leaderboard"], dict["playerscope"], dict["timescope"]);
 
 		GameCenterRecord record = new GameCenterRecord();
-		record.rank = (int)dict["rank"];
-		record.totalPlayers = (int)dict["totalplayers"];
-		record.score = (int)dict["score"];
-		record.timeScope = (int)dict["timescope"];
-		record.playerScope = (int)dict["playerscope"];
+		record.rank = System.Convert.ToInt32(dict["rank"]);
+		record.totalPlayers = System.Convert.ToInt32(dict["totalplayers"]);
+		record.score = System.Convert.ToInt32(dict["score"]);
+		record.timeScope = System.Convert.ToInt32(dict["timescope"]);
+		record.playerScope = System.Convert.ToInt32(dict["playerscope"]);
 		record.leaderboard = dict["leaderboard"] as string;
 
 		records[key] = record;

@@ -51,7 +51,7 @@ public class Security : MonoBehaviour {
 		object val = GetValue(key);
 		if(val==null)return 0;
 
-		return (int)val;
+		return System.Convert.ToInt32(val);
 	}
 
 	public bool HasKey(string key){

@@ -20,6 +20,9 @@ public class Jobs {
             play.Do("send GameCenter OnGameCenterRrefreshed " + GameCenterRecord);
             Assert.Equal("5", Play.Text("Rank"));
             Assert.Equal(Play.Format("{0:P0}", 0.96f), Play.Text("TopPercent"));
+
+            play.Restart();
+            Assert.Equal("5", Play.Text("Rank"));
         }
     }
 
@@ -105,6 +108,12 @@ public class Jobs {
             Assert.Equal(2, Game.instance.level);
             Assert.Equal(4840 + 1200, Game.instance.target);
             Assert.Equal(64, Play.Blocks());
+
+            Game.instance.factor = 0;
+            Game.instance.baseScore = 0;
+            play.Do("send Game Load", "wait 1");
+            Assert.Equal(1, Game.instance.factor);
+            Assert.Equal(0, Game.instance.progressSlider.sliderValue);
         }
     }
 

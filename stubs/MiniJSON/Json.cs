@@ -1,6 +1,6 @@
 // Stand-in for MiniJSON, handing on to System.Text.Json: objects come back as
-// Dictionary<string, object>, arrays as List<object>, whole numbers as int (long past int's range),
-// other numbers as double.
+// Dictionary<string, object>, arrays as List<object>, whole numbers as long, other numbers as
+// double.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -28,9 +28,7 @@ public static class Json {
             foreach (JsonElement item in e.EnumerateArray()) list.Add(Read(item));
             return list;
         case JsonValueKind.Number:
-            int i;
             long l;
-            if (e.TryGetInt32(out i)) return i;
             if (e.TryGetInt64(out l)) return l;
             return e.GetDouble();
         case JsonValueKind.String: return e.GetString();
