@@ -102,7 +102,7 @@ public class BoardController : MonoBehaviour {
             }
         }
         board.Fall();
-        ItemManager.instance.AppleMode(mode);
+        ItemManager.instance.ApplyMode(mode);
         mode = BoardMode.NormalMode;
         ClearCursors();
     }

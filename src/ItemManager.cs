@@ -178,7 +178,7 @@ public class ItemManager : MonoBehaviour
     /// Uses up one charge of the item whose mode was applied and saves it at once. The brush mode
     /// costs one star each use, not an item charge.
     /// </summary>
-    public void AppleMode(BoardMode mode) {
+    public void ApplyMode(BoardMode mode) {
         ItemButton[] buttons = GetComponentsInChildren<ItemButton>();
         
         int index = 0;

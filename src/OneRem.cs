@@ -37,6 +37,6 @@ public class OneRem : MonoBehaviour
 	public void Rem(Block block) {
         board.RemoveBlock(block, true);
         board.Fall();
-        ItemManager.instance.AppleMode(BoardMode.DestroyOneMode);
+        ItemManager.instance.ApplyMode(BoardMode.DestroyOneMode);
 	}
 }
