@@ -71,11 +71,11 @@ public class AdsManager : MonoBehaviour {
 		float random = Random.Range (0.0f, 1.0f);
 			// Chartboost is tried with the configured probability, but only if it has a cached ad.
 			// Otherwise RevMob is tried, then Chartboost again as a last resort.
-			if (random < chartboostRatio && ChartBoostManager.instance.ShowInterstitial2()) {
+			if (random < chartboostRatio && ChartBoostManager.instance.ShowCachedInterstitial()) {
 			}
-			else if (RevmobManager.instance.ShowInterstitial2()) {
+			else if (RevmobManager.instance.ShowCachedInterstitial()) {
 			} else {
-				ChartBoostManager.instance.ShowInterstitial2();
+				ChartBoostManager.instance.ShowCachedInterstitial();
 			}
 
 	}

@@ -40,7 +40,7 @@ public class ChartBoostManager : MonoBehaviour {
 	/// Returns false without showing when nothing is cached, letting callers fall back to another
 	/// network.
 	/// </summary>
-	public bool ShowInterstitial2() {
+	public bool ShowCachedInterstitial() {
 		if (HasCachedInterstitial()) {
 			ChartBoostPluginIOS.ChartBoostShowInterstitial ();
 			return true;

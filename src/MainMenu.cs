@@ -53,7 +53,7 @@ public class MainMenu : MonoBehaviour {
 
         // If the first interstitial call returns false, one is cached so a later visit has an ad
         // ready.
-        if (!AdsManager.instance.IsAdFree() && !ChartBoostManager.instance.ShowInterstitial2())
+        if (!AdsManager.instance.IsAdFree() && !ChartBoostManager.instance.ShowCachedInterstitial())
             ChartBoostManager.instance.CacheInterstitial();
 
         Refresh();

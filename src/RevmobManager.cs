@@ -35,7 +35,7 @@ public class RevmobManager : MonoBehaviour {
 		RevmobPluginIOS.RevmobShowInterstitial();
 	}
 
-	public bool ShowInterstitial2(){
+	public bool ShowCachedInterstitial(){
 		if(HasCachedInterstitial()){
 			RevmobPluginIOS.RevmobShowInterstitial();
 
