@@ -75,12 +75,12 @@ public class GameCenter : MonoBehaviour {
 
 		yield return new WaitForSeconds(time);
 
-		GameCenter.FetchGameCenterData(leaderboard, playerScope, timeScope, "OnGameCenterRrefreshed");
+		GameCenter.FetchGameCenterData(leaderboard, playerScope, timeScope, "OnGameCenterRefreshed");
 
 		waitingRefresh = false;
 	}
 
-	void OnGameCenterRrefreshed(string data){
+	void OnGameCenterRefreshed(string data){
 		GameCenterRecord record = FillData(data);
 		if(refreshHandler!=null){
 			refreshHandler(record);

@@ -17,7 +17,7 @@ public class Jobs {
             Assert.Equal("Private(lv.1)", Play.Text("Award"));
             Assert.False(Play.Shown("MoreGames"));
 
-            play.Do("send GameCenter OnGameCenterRrefreshed " + GameCenterRecord);
+            play.Do("send GameCenter OnGameCenterRefreshed " + GameCenterRecord);
             Assert.Equal("5", Play.Text("Rank"));
             Assert.Equal(Play.Format("{0:P0}", 0.96f), Play.Text("TopPercent"));
 
