@@ -145,17 +145,17 @@ public class GameOver : MonoBehaviour {
         yield return new WaitForSeconds(1);
         // Targets are turned into this panel's local space because TweenPosition works on local
         // positions. Zeroing z keeps the icons on the UI plane.
-        Vector3 worldCoinTaget = transform.InverseTransformPoint(coinTarget.position);
-        worldCoinTaget.z = 0;
-        Vector3 worldStarTarget = transform.InverseTransformPoint(starTarget.position);
-        worldStarTarget.z = 0;
+        Vector3 localCoinTarget = transform.InverseTransformPoint(coinTarget.position);
+        localCoinTarget.z = 0;
+        Vector3 localStarTarget = transform.InverseTransformPoint(starTarget.position);
+        localStarTarget.z = 0;
         // Runs to the longer of the two arrays, sending one coin and one star every 0.17777 s.
         for (int i = 0; (i < coins.Length) || (i < stars.Length); ++i) {
             if (i < coins.Length) {
-                TweenPosition.Begin(coins[i], 0.67777f, worldCoinTaget);
+                TweenPosition.Begin(coins[i], 0.67777f, localCoinTarget);
             }
             if (i < stars.Length) {
-                TweenPosition.Begin(stars[i], 0.67777f, worldStarTarget);
+                TweenPosition.Begin(stars[i], 0.67777f, localStarTarget);
             }
             yield return new WaitForSeconds(0.17777f);
 

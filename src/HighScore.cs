@@ -11,15 +11,15 @@ public class HighScore : MonoBehaviour {
     public UILabel bubbleLabel;
 
     void OnEnable () {
-        List<int> diamond = UserData.instance.LoadScore();
+        List<int> scores = UserData.instance.LoadScore();
         List<int> levels = UserData.instance.LoadLevels();
         for (int i = 0; i < scoreSlots.Length; ++i) {
-            if (i >= diamond.Count) {
+            if (i >= scores.Count) {
                 scoreSlots[i].Find("Score").GetComponent<UILabel>().text = string.Empty;
                 scoreSlots[i].Find("No").GetComponent<UILabel>().text = string.Empty;
                 scoreSlots[i].Find("Level").GetComponent<UILabel>().text = string.Empty;
             } else {
-                scoreSlots[i].Find("Score").GetComponent<UILabel>().text = diamond[i].ToString();
+                scoreSlots[i].Find("Score").GetComponent<UILabel>().text = scores[i].ToString();
                 scoreSlots[i].Find("No").GetComponent<UILabel>().text = (i + 1) + ".";
                 // Level entries may be fewer than scores, and then that slot's level stays blank.
                 if (levels.Count > i) {
