@@ -63,12 +63,12 @@ public class ExpModel : MonoBehaviour
 	/// </summary>
 	private void Calc() {
 	    int level = Level;
-		targetExp = level % 10 * ((Mathf.FloorToInt((level - 1) / 10) + 1) * Mathf.FloorToInt((level - 1) / 10) / 2 + 2) * 100 + 800 + ((Mathf.FloorToInt(level / 10) * (Mathf.FloorToInt(level / 10) + 1) * (2 * Mathf.FloorToInt(level / 10) + 1) / 6 - (Mathf.FloorToInt(level / 10) + 1) * Mathf.FloorToInt(level / 10) / 2) / 2 + 2 * Mathf.FloorToInt(level / 10)) * 1000;
+		targetExp = level % 10 * (((level - 1) / 10 + 1) * ((level - 1) / 10) / 2 + 2) * 100 + 800 + ((level / 10 * (level / 10 + 1) * (2 * (level / 10) + 1) / 6 - (level / 10 + 1) * (level / 10) / 2) / 2 + 2 * (level / 10)) * 1000;
 	    while (exp >= targetExp) {
 	        exp -= targetExp;
 	        Level++;
 	        level = Level;
-	        targetExp = level % 10 * ((Mathf.FloorToInt((level - 1) / 10) + 1) * Mathf.FloorToInt((level - 1) / 10) / 2 + 2) * 100 + 800 + ((Mathf.FloorToInt(level / 10) * (Mathf.FloorToInt(level / 10) + 1) * (2 * Mathf.FloorToInt(level / 10) + 1) / 6 - (Mathf.FloorToInt(level / 10) + 1) * Mathf.FloorToInt(level / 10) / 2) / 2 + 2 * Mathf.FloorToInt(level / 10)) * 1000;
+	        targetExp = level % 10 * (((level - 1) / 10 + 1) * ((level - 1) / 10) / 2 + 2) * 100 + 800 + ((level / 10 * (level / 10 + 1) * (2 * (level / 10) + 1) / 6 - (level / 10 + 1) * (level / 10) / 2) / 2 + 2 * (level / 10)) * 1000;
 	    }
 	}
 	

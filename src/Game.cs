@@ -256,7 +256,7 @@ public class Game : MonoBehaviour {
         // A lifetime bubble total kept across games and shown by HighScore.
         int totalBubbles = PlayerPrefs.GetInt("total_bubbles") + count;
         PlayerPrefs.SetInt("total_bubbles", totalBubbles);
-        int lScore = Mathf.RoundToInt(count * count * 5 * factor);
+        int lScore = count * count * 5 * factor;
         score += lScore;
         Refresh(true);
         Save();

@@ -9,6 +9,6 @@ public class GameCenterRecord {
 	public int playerScope;
 
 	public float GetRankPercent(){
-		return 1.0f - ((rank-1.0f) / (float)totalPlayers);
+		return 1.0f - ((rank-1.0f) / totalPlayers);
 	}
 }
