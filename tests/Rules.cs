@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on.</summary>
+/// <summary>The rules the features rest on.</summary>
 public class Rules {
     [Fact]
     public void LevelsSetColoursFactorCoinsAndTarget () {

@@ -4,8 +4,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, played from the example's start as a user would.</summary>
-public class Jobs {
+/// <summary>One test a feature, played from the example's start as a user would.</summary>
+public class Features {
     const string GameCenterRecord = "{\"leaderboard\":\"best_score\",\"playerscope\":0,\"timescope\":0,\"rank\":5,\"totalplayers\":100,\"score\":1234}";
 
     [Fact]
