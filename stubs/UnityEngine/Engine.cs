@@ -1,5 +1,6 @@
 // Stand-in for the rest of the Unity engine that the scripts touch: Debug (to standard output),
-// Time, Screen, Application, Camera, colliders, Animation, audio (no sound device: nothing is
+// Time, Screen, Application (it reports the iPhone player, which the scripts are written for and
+// lib__Internal.so answers for), Camera, colliders, Animation, audio (no sound device: nothing is
 // heard), Texture2D, attributes, and Host, the frame step that Unity's player loop would run.
 using System;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ public enum RuntimePlatform { IPhonePlayer, LinuxPlayer }
 
 public static class Application {
     static string mPersistent = "save";
-    public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+    public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
     public static string temporaryCachePath = System.IO.Path.GetTempPath();
 
     /// <summary>Set by the host; PlayerPrefs reads its file there at next use.</summary>
